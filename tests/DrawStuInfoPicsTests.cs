@@ -83,9 +83,8 @@ namespace DrawPics.Tests
             var school = new Rectangle(413, 54, 383, 28);
             using var plain = sample().GetStuInfoPic();
             using var masked = Pixels.WithSetting("IDCardEncrypt", true, () => sample().GetStuInfoPic());
-            using var blocked = Pixels.WithSetting("BlockSchoolShow", true, () => sample().GetStuInfoPic());
-
             using var expected = sample(idCard: "500101********1234").GetStuInfoPic();
+            using var blocked = Pixels.WithSetting("BlockSchoolShow", true, () => sample().GetStuInfoPic());
 
             Assert.True(Pixels.Any(idCard, (x, y) => plain.GetPixel(x, y) != masked.GetPixel(x, y)));
             Assert.False(Pixels.Any(idCard, (x, y) => expected.GetPixel(x, y) != masked.GetPixel(x, y)));
