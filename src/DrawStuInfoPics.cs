@@ -239,8 +239,7 @@ namespace DrawPics
         {
             if (dBpartStuInfo.IDPhoto != null)
             {
-                byte[] photoByte = dBpartStuInfo.IDPhoto;
-                using var ms = new MemoryStream(photoByte);
+                using var ms = new MemoryStream(dBpartStuInfo.IDPhoto);
                 ms.Seek(0, SeekOrigin.Begin);
                 using var bitmapSnap = new Bitmap(ms);
                 myGraphics.DrawImage(bitmapSnap, 802, 21, 146, 196);
