@@ -31,11 +31,11 @@ namespace DrawPics
             // 开始准备绘制图片
             initStyle(out Bitmap backGround, out Brush infoFontBrush, out Brush deductFontBrush);
 
-            var font24F = new Font("微软雅黑", 24, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel, 134);
+            var font24F = new Font("微软雅黑", 24, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 
-            var font28F = new Font("微软雅黑", 28, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel, 134);
+            var font28F = new Font("微软雅黑", 28, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 
-            var font20F = new Font("微软雅黑", 20, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel, 134);
+            var font20F = new Font("微软雅黑", 20, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 
             var myGraphics = Graphics.FromImage(backGround);
             try

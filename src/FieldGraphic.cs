@@ -687,11 +687,11 @@ namespace DrawPics
             var p1 = new[] { ps[3], ps[4], ps[5], ps[6] };
             this.GraphicsPath_polygonsNameless.AddPolygon(p1);
 
-            var p2 = Config.LinesAndPloyAlgorithm.ParallelogramFourthPoint(ps[8], ps[7], ps[0]);
-            var p02 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[0], p2, 0.3);
-            var p05 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[0], p2, 0.5);
-            var p82 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[8], ps[7], 0.3);
-            var p85 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[8], ps[7], 0.5);
+            var p2 = LinesAndPloyAlgorithm.ParallelogramFourthPoint(ps[8], ps[7], ps[0]);
+            var p02 = LinesAndPloyAlgorithm.LineTranslation(ps[0], p2, 0.3);
+            var p05 = LinesAndPloyAlgorithm.LineTranslation(ps[0], p2, 0.5);
+            var p82 = LinesAndPloyAlgorithm.LineTranslation(ps[8], ps[7], 0.3);
+            var p85 = LinesAndPloyAlgorithm.LineTranslation(ps[8], ps[7], 0.5);
             if (Settings.Default.ShowUp30And50Lines)
             {
                 this.graphicsPath_dashLines.AddLine(p02, p82);
@@ -766,10 +766,10 @@ namespace DrawPics
             var ps = getPointArr(p.Points);
             this.AllProPoints.AddRange(ps);
 
-            var p5a6 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[1], ps[2], -1);
-            var p4a5 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[6], ps[5], -1);
-            var p7a0 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[7], ps[0], -1);
-            var p0a7 = Config.LinesAndPloyAlgorithm.LineTranslation(ps[0], ps[7], -1);
+            var p5a6 = LinesAndPloyAlgorithm.LineTranslation(ps[1], ps[2], -1);
+            var p4a5 = LinesAndPloyAlgorithm.LineTranslation(ps[6], ps[5], -1);
+            var p7a0 = LinesAndPloyAlgorithm.LineTranslation(ps[7], ps[0], -1);
+            var p0a7 = LinesAndPloyAlgorithm.LineTranslation(ps[0], ps[7], -1);
             var line1 = new[] { p5a6, ps[2], ps[3], ps[4], ps[5], p4a5 };
             this.graphicsPath_lines.AddLines(line1);
             this.graphicsPath_lines.StartFigure();
