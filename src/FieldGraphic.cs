@@ -797,24 +797,24 @@ namespace DrawPics
                 return;
 
             var sList = new List<StructOneLineOfLoadFile>();
-            var tempLNL = new LineNumAndLable(0, "");
-            for (; tempLNL.i < pointsArr.Length; tempLNL.i++)
+            var lineNumAndLabel = new LineNumAndLable(0, "");
+            for (; lineNumAndLabel.i < pointsArr.Length; lineNumAndLabel.i++)
             {
                 // 单行打包
-                var ToSOL = new StructOneLineOfLoadFile(pointsArr[tempLNL.i]);
-                if (tempLNL.i == 0)
+                var oneLine = new StructOneLineOfLoadFile(pointsArr[lineNumAndLabel.i]);
+                if (lineNumAndLabel.i == 0)
                 {
-                    tempLNL.LastLabel = ToSOL.other;
+                    lineNumAndLabel.LastLabel = oneLine.other;
                 }
 
                 // 放人
-                if (tempLNL.LastLabel != ToSOL.other)
+                if (lineNumAndLabel.LastLabel != oneLine.other)
                 {
                     addSub3GraphicsPath(sList);
-                    tempLNL.LastLabel = ToSOL.other;
+                    lineNumAndLabel.LastLabel = oneLine.other;
                     sList = new List<StructOneLineOfLoadFile>();
                 }
-                sList.Add(ToSOL);
+                sList.Add(oneLine);
             }
             addSub3GraphicsPath(sList);
         }
