@@ -168,7 +168,7 @@ namespace DrawPics
             SolidBrush brush_greenGrass = new SolidBrush(Color.FromArgb(51, 112, 255, 0));
             SolidBrush brush_water = new SolidBrush(Color.FromArgb(51, 0, 195, 255));
             SolidBrush brush_yellow = new SolidBrush(Color.FromArgb(51, 255, 206, 0));
-            SolidBrush brush_rain = new SolidBrush(Color.FromArgb(51, 174, 0, 255));
+            SolidBrush brush_purple = new SolidBrush(Color.FromArgb(51, 174, 0, 255));
             SolidBrush brush_red = new SolidBrush(Color.FromArgb(51, 255, 0, 0));
             Pen penLine = new Pen(ProjectLines, 1 / myGraphics.DpiX);
             Pen penDash = new Pen(ProjectLines, 1 / myGraphics.DpiX) { DashPattern = new[] { 10f, 5f } };
@@ -209,7 +209,7 @@ namespace DrawPics
                         gra.FillPath(brush_greenGrass, GraphicsPath_polygonsFache);
                         gra.FillPath(brush_water, GraphicsPath_polygonsKaishi);
                         gra.FillPath(brush_yellow, GraphicsPath_polygonsJiansu);
-                        gra.FillPath(brush_rain, GraphicsPath_polygonsLukou);
+                        gra.FillPath(brush_purple, GraphicsPath_polygonsLukou);
                         gra.FillPath(brush_red, GraphicsPath_polygonsRenxingdao);
 
                         gra.DrawPath(penLine, graphicsPath_lines);
@@ -274,7 +274,7 @@ namespace DrawPics
                 penBlack.Dispose(); penYellow_dash.Dispose();
                 brush_greenbelt_video.Dispose();
 
-                brush_project.Dispose(); brush_projectNameless.Dispose(); brush_greenGrass.Dispose(); brush_water.Dispose(); brush_yellow.Dispose(); brush_rain.Dispose(); brush_red.Dispose();
+                brush_project.Dispose(); brush_projectNameless.Dispose(); brush_greenGrass.Dispose(); brush_water.Dispose(); brush_yellow.Dispose(); brush_purple.Dispose(); brush_red.Dispose();
                 penLine.Dispose(); penDash.Dispose(); penCurrentPro.Dispose(); penCar.Dispose(); penCar2.Dispose();
             }
         }
